@@ -1,5 +1,16 @@
+using System;
 using System.Runtime.InteropServices;
 using System.Text;
+using System.Windows.Forms;
+
+internal static class Program
+{
+    [STAThread]
+    private static void Main()
+    {
+        Application.Run(new ScoreForm());
+    }
+}
 
 public class IniFile
 {
@@ -23,6 +34,22 @@ public class IniFile
     {
         WritePrivateProfileString(section, key, val, path);
     }
+}
+public class QsoEntry
+{
+    public string Mode { get; set; }
+    public int Quantity { get; set; }
+}
+public class PointEntry
+{
+    public string Mode { get; set; }
+    public int Quantity { get; set; }
+}
+public class MultEntry
+{
+    public string Mode { get; set; }
+    public string MultType { get; set; }
+    public int Quantity { get; set; }
 }
 internal static class ContestLookup
 {

@@ -539,6 +539,16 @@ public class ScoreForm : Form
 
     private void SaveSettings()
     {
+        if (radioButtonPostScoreBoard.Checked)
+        {
+            CabrilloOnlineScoreBoardLogin = tb_Login.Text;
+            CabrilloOnlineScoreBoardPassword = tb_Password.Text;
+        }
+        else
+        {
+            CabrilloScoreDistributorLogin = tb_Login.Text;
+            CabrilloScoreDistributorPassword = tb_Password.Text;
+        }
         ini.WriteValue("SendScoresTo", "Destination", (radioButtonPostScoreBoard.Checked) ? "OnlineScoreBoard" : "ScoreDistributor");
         ini.WriteValue("OnlineScoreBoard", "Login", CabrilloOnlineScoreBoardLogin);
         ini.WriteValue("OnlineScoreBoard", "Password", CabrilloOnlineScoreBoardPassword);
@@ -595,8 +605,8 @@ public class ScoreForm : Form
 
     private void CloseSocket()
     {
-        localSocket?.Close();
         listenerThread = null;
+        localSocket?.Close();
     }
 
     private void ListenForMessages()
@@ -620,6 +630,10 @@ public class ScoreForm : Form
             catch (Exception e)
             {
                 message = e.Message;
+            }
+            if (listenerThread == null)
+            {
+                return;
             }
             if (message.Length > 0)
             {

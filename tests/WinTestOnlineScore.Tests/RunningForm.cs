@@ -1,0 +1,120 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+// The forms change the working folder, which the whole process shares.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// A ScoreForm run as Main runs it, on a thread of its own, in a working folder of the test's own.
+internal sealed class RunningForm : IDisposable
+{
+    public readonly string Folder;
+    private readonly string previousFolder = Directory.GetCurrentDirectory();
+    private readonly Thread thread;
+    private ScoreForm form;
+
+    public RunningForm(string ini = null, string folder = null)
+    {
+        Folder = folder ?? Path.Combine(Path.GetTempPath(), "wtos-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(Folder);
+        if (ini != null)
+        {
+            File.WriteAllText(Path.Combine(Folder, "WinTestOnlineScore.ini"), ini);
+        }
+        Directory.SetCurrentDirectory(Folder);
+        var shown = new ManualResetEventSlim();
+        thread = new Thread(() =>
+        {
+            form = new ScoreForm();
+            form.Shown += (sender, e) => shown.Set();
+            Application.Run(form);
+        });
+        thread.SetApartmentState(ApartmentState.STA);
+        thread.Start();
+        Assert.True(shown.Wait(30000), "the window did not open");
+    }
+
+    public static int FreePort(SocketType type)
+    {
+        using (var socket = new Socket(AddressFamily.InterNetwork, type, type == SocketType.Dgram ? ProtocolType.Udp : ProtocolType.Tcp))
+        {
+            socket.Bind(new IPEndPoint(IPAddress.Loopback, 0));
+            return ((IPEndPoint)socket.LocalEndPoint).Port;
+        }
+    }
+
+    public T Ui<T>(Func<ScoreForm, T> read)
+    {
+        return (T)form.Invoke(read, form);
+    }
+
+    public void Ui(Action<ScoreForm> act)
+    {
+        form.Invoke(act, form);
+    }
+
+    public static T Find<T>(ScoreForm scoreForm, string name) where T : Control
+    {
+        return (T)scoreForm.Controls.Find(name, true)[0];
+    }
+
+    public string Text(string name)
+    {
+        return Ui(f => Find<Control>(f, name).Text);
+    }
+
+    // Reads until the condition holds, or for 15 seconds; returns the last reading.
+    public string WaitFor(Func<ScoreForm, string> read, Func<string, bool> condition)
+    {
+        var watch = Stopwatch.StartNew();
+        var value = Ui(read);
+        while (!condition(value) && watch.ElapsedMilliseconds < 15000)
+        {
+            Thread.Sleep(50);
+            value = Ui(read);
+        }
+        return value;
+    }
+
+    // Sends each line as Win-Test frames it: the text, a checksum byte with the high bit set, a NUL.
+    public static void Send(int port, params string[] lines)
+    {
+        using (var client = new UdpClient())
+        {
+            foreach (var line in lines)
+            {
+                var text = Encoding.ASCII.GetBytes(line);
+                var datagram = new byte[text.Length + 2];
+                text.CopyTo(datagram, 0);
+                var sum = 0;
+                foreach (var b in text)
+                {
+                    sum += b;
+                }
+                datagram[text.Length] = (byte)((sum & 0xFF) | 0x80);
+                client.Send(datagram, datagram.Length, "127.0.0.1", port);
+            }
+        }
+    }
+
+    public void Close()
+    {
+        if (thread.IsAlive)
+        {
+            Ui(f => f.Close());
+            Assert.True(thread.Join(15000), "the window did not close");
+        }
+    }
+
+    public void Dispose()
+    {
+        Close();
+        Directory.SetCurrentDirectory(previousFolder);
+    }
+}

@@ -32,6 +32,8 @@ public class ScoreForm : Form
 
     private const string serviceUrl = ("https://contestonlinescore.com/post/");
     private const string distributorUrl = "http://www.scoredistributor.example/scoredistributor.php";
+    private string onlineScoreBoardUrl;
+    private string scoreDistributorUrl;
     private EndPoint localEndPoint;
     private Socket localSocket;
     private Thread listenerThread;
@@ -394,7 +396,7 @@ public class ScoreForm : Form
             webClient.Headers.Add("Authorization", "Basic " + Convert.ToBase64String(reportingBytes));
             webClient.UploadStringCompleted += UploadCompleteHandler;
             ServicePointManager.ServerCertificateValidationCallback = new RemoteCertificateValidationCallback(ValidateServerCertificate);
-            var destination = (radioButtonPostScoreBoard.Checked) ? serviceUrl : distributorUrl;
+            var destination = (radioButtonPostScoreBoard.Checked) ? onlineScoreBoardUrl : scoreDistributorUrl;
             Log("Destination : " + destination);
             var uriBuilder = new UriBuilder(destination);
             var postData = HttpUtility.UrlEncode(data);
@@ -494,9 +496,19 @@ public class ScoreForm : Form
 
         CabrilloOnlineScoreBoardLogin = ini.ReadValue("OnlineScoreBoard", "Login");
         CabrilloOnlineScoreBoardPassword = ini.ReadValue("OnlineScoreBoard", "Password");
+        onlineScoreBoardUrl = ini.ReadValue("OnlineScoreBoard", "Url");
+        if (onlineScoreBoardUrl == "")
+        {
+            onlineScoreBoardUrl = serviceUrl;
+        }
 
         CabrilloScoreDistributorLogin = ini.ReadValue("ScoreDistributor", "Login");
         CabrilloScoreDistributorPassword = ini.ReadValue("ScoreDistributor", "Password");
+        scoreDistributorUrl = ini.ReadValue("ScoreDistributor", "Url");
+        if (scoreDistributorUrl == "")
+        {
+            scoreDistributorUrl = distributorUrl;
+        }
         if (radioButtonPostScoreBoard.Checked)
         {
             tb_Login.Text = CabrilloOnlineScoreBoardLogin;

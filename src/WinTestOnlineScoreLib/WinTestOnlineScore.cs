@@ -600,6 +600,7 @@ public class ScoreForm : Form
 
     private void CreateSocket()
     {
+        localSocket?.Close();
         localEndPoint = (cb_UseAnyAddress.Checked) ? new IPEndPoint(IPAddress.Any, int.Parse(tb_Port.Text))
             : new IPEndPoint(IPAddress.Parse(tb_LocalAddress.Text), int.Parse(tb_Port.Text));
         localSocket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);

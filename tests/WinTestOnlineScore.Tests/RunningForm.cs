@@ -82,9 +82,22 @@ internal sealed class RunningForm : IDisposable
         return value;
     }
 
-    // Sends each line as Win-Test frames it: the text, a checksum byte with the high bit set, a NUL.
-    public static void Send(int port, params string[] lines)
+    // The summary of stubs/summary.txt: CQ-WW-CW, MULTI-OP, two bands and a total, score 2635.
+    public static readonly string[] Summary =
     {
+        "SUMMARY: \"STN1\" \"\" 1234 ID \"4.43\" 1 \"F5XYZ\" \"JN18DQ\" 0 200 0 3 1 0 5",
+        "SUMMARY: \"STN1\" \"\" 1234 HEADERS 1 2 3 14 7",
+        "SUMMARY: \"STN1\" \"\" 1234 ROW 1 \"160\" 10 20 45 5",
+        "SUMMARY: \"STN1\" \"\" 1234 ROW 2 \"80\" 30 40 110 12",
+        "SUMMARY: \"STN1\" \"\" 1234 ROW 0 \"TOTAL\" 40 60 155 17",
+        "SUMMARY: \"STN1\" \"\" 1234 SCORE 40 17 2635",
+    };
+
+    // Sends each line to the form's port as Win-Test frames it: the text, a checksum byte with the
+    // high bit set, a NUL.
+    public void Send(params string[] lines)
+    {
+        var port = int.Parse(Text("tbPort"));
         using (var client = new UdpClient())
         {
             foreach (var line in lines)

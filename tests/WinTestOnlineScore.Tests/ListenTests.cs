@@ -13,11 +13,6 @@ public class ListenTests
             + "[WinTest]\nPort=" + RunningForm.FreePort(SocketType.Dgram) + "\n" + winTestKeys;
     }
 
-    private static string Messages(ScoreForm form)
-    {
-        return RunningForm.Find<TextBox>(form, "tbMessages").Text;
-    }
-
     [Fact]
     public void SummaryShowsInTheMessagesAndTheScoreInTheTitle()
     {
@@ -39,7 +34,7 @@ public class ListenTests
         using (var running = new RunningForm(ini))
         {
             running.Send(RunningForm.Summary);
-            var messages = running.WaitFor(Messages, text => text.Contains("... PrepareServerXml"));
+            var messages = running.WaitFor(RunningForm.Messages, text => text.Contains("... PrepareServerXml"));
             Assert.Matches(@"\d{8} \d{6}\.\d{3}  xml : <\?xml version=""1\.0"" encoding=""utf-8""\?>"
                 + "<dynamicresults><soft>W</soft><version>4.43</version><contest>CQ-WW-CW</contest><call>F5XYZ</call>"
                 + "<ops>F5AAA F5BBB</ops><class ops='MULTI-OP' bands='20M' assisted='ASSISTED' mode='CW' power='HIGH' "
@@ -64,7 +59,7 @@ public class ListenTests
         {
             var summary = RunningForm.Summary;
             running.Send(summary[0], summary[2], summary[1], "RCVDPKT: \"STN1\" \"\" 1234 ROW 2 \"80\" 30 40 110 12", summary[5]);
-            var messages = running.WaitFor(Messages, text => text.Contains("... PrepareServerXml"));
+            var messages = running.WaitFor(RunningForm.Messages, text => text.Contains("... PrepareServerXml"));
             Assert.Contains("<breakdown></breakdown><score>2635</score>", messages);
         }
     }

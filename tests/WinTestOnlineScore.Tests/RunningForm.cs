@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
@@ -11,12 +12,15 @@ using Xunit;
 // The forms change the working folder, which the whole process shares.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// A ScoreForm run as Main runs it, on a thread of its own, in a working folder of the test's own.
+// A ScoreForm run as Main runs it, in a working folder of the test's own. Mono's Windows Forms
+// hands asynchronous completions to the first thread that ran a form, so every form runs on one.
 internal sealed class RunningForm : IDisposable
 {
+    private static readonly BlockingCollection<Action> uiWork = StartUiThread();
+
     public readonly string Folder;
     private readonly string previousFolder = Directory.GetCurrentDirectory();
-    private readonly Thread thread;
+    private readonly ManualResetEventSlim closed = new ManualResetEventSlim();
     private ScoreForm form;
 
     public RunningForm(string ini = null, string folder = null)
@@ -29,15 +33,30 @@ internal sealed class RunningForm : IDisposable
         }
         Directory.SetCurrentDirectory(Folder);
         var shown = new ManualResetEventSlim();
-        thread = new Thread(() =>
+        uiWork.Add(() =>
         {
             form = new ScoreForm();
             form.Shown += (sender, e) => shown.Set();
             Application.Run(form);
+            closed.Set();
         });
+        Assert.True(shown.Wait(30000), "the window did not open");
+    }
+
+    private static BlockingCollection<Action> StartUiThread()
+    {
+        var work = new BlockingCollection<Action>();
+        var thread = new Thread(() =>
+        {
+            foreach (var action in work.GetConsumingEnumerable())
+            {
+                action();
+            }
+        });
+        thread.IsBackground = true;
         thread.SetApartmentState(ApartmentState.STA);
         thread.Start();
-        Assert.True(shown.Wait(30000), "the window did not open");
+        return work;
     }
 
     public static int FreePort(SocketType type)
@@ -62,6 +81,11 @@ internal sealed class RunningForm : IDisposable
     public static T Find<T>(ScoreForm scoreForm, string name) where T : Control
     {
         return (T)scoreForm.Controls.Find(name, true)[0];
+    }
+
+    public static string Messages(ScoreForm scoreForm)
+    {
+        return Find<TextBox>(scoreForm, "tbMessages").Text;
     }
 
     public string Text(string name)
@@ -118,10 +142,10 @@ internal sealed class RunningForm : IDisposable
 
     public void Close()
     {
-        if (thread.IsAlive)
+        if (!closed.IsSet)
         {
             Ui(f => f.Close());
-            Assert.True(thread.Join(15000), "the window did not close");
+            Assert.True(closed.Wait(15000), "the window did not close");
         }
     }
 

@@ -17,6 +17,7 @@ using Xunit;
 internal sealed class RunningForm : IDisposable
 {
     private static readonly BlockingCollection<Action> uiWork = StartUiThread();
+    private static Exception unhandled;
 
     public readonly string Folder;
     private readonly string previousFolder = Directory.GetCurrentDirectory();
@@ -45,6 +46,7 @@ internal sealed class RunningForm : IDisposable
 
     private static BlockingCollection<Action> StartUiThread()
     {
+        AppDomain.CurrentDomain.UnhandledException += (sender, e) => unhandled = (Exception)e.ExceptionObject;
         var work = new BlockingCollection<Action>();
         var thread = new Thread(() =>
         {
@@ -147,6 +149,9 @@ internal sealed class RunningForm : IDisposable
             Ui(f => f.Close());
             Assert.True(closed.Wait(15000), "the window did not close");
         }
+        // Once the window is closed, its listener must end without touching it.
+        Thread.Sleep(200);
+        Assert.Null(unhandled);
     }
 
     public void Dispose()

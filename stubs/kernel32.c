@@ -77,6 +77,10 @@ static int read_line(const char *line, const char *end, const char *section, con
 int GetPrivateProfileString(const char *section, const char *key, const char *defaultStr,
                             char *retval, int size, const char *filePath)
 {
+    if (size <= 0)
+    {
+        return 0;
+    }
     char path[4096];
     char *text = read_file(filePath, path, sizeof path);
     const char *value = defaultStr ? defaultStr : "";
@@ -91,11 +95,6 @@ int GetPrivateProfileString(const char *section, const char *key, const char *de
             break;
         }
         line = *end ? end + 1 : end;
-    }
-    if (size <= 0)
-    {
-        free(text);
-        return 0;
     }
     if (length > (size_t)size - 1)
     {

@@ -201,9 +201,9 @@ internal static class ContestLookup
         { "11", "FIXED" },
         { "12", "WRTC" }
     };
-    public static string ToModeCode(int modeType, string modeString)
+    public static string ToModeCode(int field, string modeString)
     {
-        switch (modeType)
+        switch (field)
         {
             case 2:
             case 31:
@@ -230,9 +230,9 @@ internal static class ContestLookup
                 return modeString;
         }
     }
-    public static string GetLocationKind(int countType)
+    public static string GetMultType(int field)
     {
-        switch (countType)
+        switch (field)
         {
             case 7:
             case 8:
@@ -284,25 +284,25 @@ internal static class ContestLookup
                 return "";
         }
     }
-    public static bool IsIaruCategory(int modeType)
+    public static bool IsQsoField(int field)
     {
-        if (modeType == 2 || modeType == 3 || modeType == 4 || modeType == 5)
+        if (field == 2 || field == 3 || field == 4 || field == 5)
         {
             return true;
         }
         return false;
     }
-    public static bool IsReservedCategory(int assistedType)
+    public static bool IsPointsField(int field)
     {
-        if (assistedType == 14)
+        if (field == 14)
         {
             return true;
         }
         return false;
     }
-    public static bool HasRegionalScope(int multiplierType)
+    public static bool IsMultField(int field)
     {
-        switch (multiplierType)
+        switch (field)
         {
             case 7:
             case 8:

@@ -248,20 +248,20 @@ public class ScoreForm : Form
                     {
                         var value = pair.Value;
                         var mode_ = ContestLookup.ToModeCode(value, mode);
-                        var multType = ContestLookup.GetLocationKind(value);
-                        if (ContestLookup.IsIaruCategory(value))
+                        var multType = ContestLookup.GetMultType(value);
+                        if (ContestLookup.IsQsoField(value))
                         {
                             var qsos = int.Parse(split[pair.Key + 6]);
                             qsosPerBand += qsos;
                             PushQso(band, new QsoEntry { Mode = mode_, Quantity = qsos });
                         }
-                        else if (ContestLookup.IsReservedCategory(value))
+                        else if (ContestLookup.IsPointsField(value))
                         {
                             var points = int.Parse(split[pair.Key + 6]);
                             pointsPerBand += points;
                             PushPoint(band, new PointEntry { Mode = mode_, Quantity = points });
                         }
-                        else if (ContestLookup.HasRegionalScope(value))
+                        else if (ContestLookup.IsMultField(value))
                         {
                             var mults = int.Parse(split[pair.Key + 6]);
                             multsPerBand += mults;

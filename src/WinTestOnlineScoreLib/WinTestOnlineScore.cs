@@ -107,7 +107,7 @@ public class ScoreForm : Form
         InitializeComponent();
     }
 
-    private void Form1_Load(object sender, EventArgs e)
+    private void ScoreForm_Load(object sender, EventArgs e)
     {
         var version = Assembly.GetExecutingAssembly().GetName().Version;
         this.Text = string.Format("{0} {1}", appName, version);
@@ -117,17 +117,17 @@ public class ScoreForm : Form
         RunListener();
     }
 
-    private void Form1_FormClosing(object sender, FormClosingEventArgs e)
+    private void ScoreForm_FormClosing(object sender, FormClosingEventArgs e)
     {
         CloseSocket();
         SaveSettings();
     }
 
-    private void Wait(int value)
+    private void StepProgress(int step)
     {
-        if ((progressBar.Value + value) <= 100)
+        if ((progressBar.Value + step) <= 100)
         {
-            progressBar.Value += value;
+            progressBar.Value += step;
         }
         else
         {
@@ -144,7 +144,7 @@ public class ScoreForm : Form
     {
         Log("ProcessWinTestMessage ...");
 
-        Wait(1);
+        StepProgress(1);
 
         data = data.Replace("?\0", "");
 
@@ -159,7 +159,7 @@ public class ScoreForm : Form
             return "";
         }
 
-        Wait(5);
+        StepProgress(5);
 
         if (!EnableLog)
         {
@@ -246,26 +246,26 @@ public class ScoreForm : Form
                     var multsPerBand = 0;
                     foreach (KeyValuePair<int, int> pair in breakdownFields)
                     {
-                        var value = pair.Value;
-                        var mode_ = ContestLookup.ToModeCode(value, mode);
-                        var multType = ContestLookup.GetMultType(value);
-                        if (ContestLookup.IsQsoField(value))
+                        var field = pair.Value;
+                        var fieldMode = ContestLookup.ToModeCode(field, mode);
+                        var multType = ContestLookup.GetMultType(field);
+                        if (ContestLookup.IsQsoField(field))
                         {
                             var qsos = int.Parse(split[pair.Key + 6]);
                             qsosPerBand += qsos;
-                            PushQso(band, new QsoEntry { Mode = mode_, Quantity = qsos });
+                            PushQso(band, new QsoEntry { Mode = fieldMode, Quantity = qsos });
                         }
-                        else if (ContestLookup.IsPointsField(value))
+                        else if (ContestLookup.IsPointsField(field))
                         {
                             var points = int.Parse(split[pair.Key + 6]);
                             pointsPerBand += points;
-                            PushPoint(band, new PointEntry { Mode = mode_, Quantity = points });
+                            PushPoint(band, new PointEntry { Mode = fieldMode, Quantity = points });
                         }
-                        else if (ContestLookup.IsMultField(value))
+                        else if (ContestLookup.IsMultField(field))
                         {
                             var mults = int.Parse(split[pair.Key + 6]);
                             multsPerBand += mults;
-                            PushMult(band, new MultEntry { Mode = mode_, MultType = multType, Quantity = mults });
+                            PushMult(band, new MultEntry { Mode = fieldMode, MultType = multType, Quantity = mults });
                         }
                     }
                     bandTotalQso[band] = qsosPerBand;
@@ -1192,8 +1192,8 @@ public class ScoreForm : Form
         this.MaximizeBox = false;
         this.Name = "MainForm";
         this.Text = "Win-Test Online Score";
-        this.FormClosing += new FormClosingEventHandler(this.Form1_FormClosing);
-        this.Load += new EventHandler(this.Form1_Load);
+        this.FormClosing += new FormClosingEventHandler(this.ScoreForm_FormClosing);
+        this.Load += new EventHandler(this.ScoreForm_Load);
         this.panelOnline.ResumeLayout(false);
         this.panelOnline.PerformLayout();
         this.panelWinTest.ResumeLayout(false);

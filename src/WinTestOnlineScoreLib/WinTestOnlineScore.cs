@@ -30,7 +30,7 @@ public class ScoreForm : Form
     private string CabrilloScoreDistributorLogin = string.Empty;
     private string CabrilloScoreDistributorPassword = string.Empty;
 
-    private const string serviceUrl = ("https://contestonlinescore.com/post/");
+    private const string serviceUrl = "https://contestonlinescore.com/post/";
     private const string distributorUrl = "http://www.scoredistributor.example/scoredistributor.php";
     private string onlineScoreBoardUrl;
     private string scoreDistributorUrl;
@@ -182,8 +182,7 @@ public class ScoreForm : Form
                     contest += mode;
                 }
                 operatorCategory = ContestLookup.OperatorClassNames[split[12]];
-                var _operator = operatorCategory;
-                switch (_operator)
+                switch (operatorCategory)
                 {
                     case "SINGLE-OP":
                         assisted = "NON-ASSISTED";
@@ -391,7 +390,7 @@ public class ScoreForm : Form
         try
         {
             //Authentication
-            var reportingBytes = (Encoding.Default.GetBytes(tb_Login.Text + ":" + tb_Password.Text));
+            var reportingBytes = Encoding.Default.GetBytes(tb_Login.Text + ":" + tb_Password.Text);
             var webClient = new WebClient();
             webClient.Headers.Add("Authorization", "Basic " + Convert.ToBase64String(reportingBytes));
             webClient.UploadStringCompleted += UploadCompleteHandler;

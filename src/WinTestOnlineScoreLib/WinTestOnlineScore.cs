@@ -125,7 +125,7 @@ public class ScoreForm : Form
 
     private void StepProgress(int step)
     {
-        if ((progressBar.Value + step) <= 100)
+        if ((progressBar.Value + step) <= progressBar.Maximum)
         {
             progressBar.Value += step;
         }
@@ -137,7 +137,7 @@ public class ScoreForm : Form
 
     private void Finish()
     {
-        progressBar.Value = 100;
+        progressBar.Value = progressBar.Maximum;
     }
 
     private string ProcessWinTestMessage(string data)
@@ -634,7 +634,7 @@ public class ScoreForm : Form
             }
             catch (SocketException e)
             {
-                if (e.ErrorCode != 10004)
+                if (e.SocketErrorCode != SocketError.Interrupted)
                 {
                     message = e.Message;
                 }
